@@ -1,0 +1,7 @@
+namespace RegistrierkasseChip.DataClasses
+{
+    public class AcosId110_Response : IntResult_Response
+    {
+
+    }
+}

@@ -1,0 +1,7 @@
+namespace RegistrierkasseChip.DataClasses
+{
+    public class AcosId20_Request
+    {
+        public string SMPuKSS { get; set; }
+    }
+}

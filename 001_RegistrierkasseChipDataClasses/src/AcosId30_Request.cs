@@ -1,0 +1,10 @@
+namespace RegistrierkasseChip.DataClasses
+{
+    public class AcosId30_Request
+    {
+        public AcosId30_Request()
+        {
+        }
+    }
+
+}

@@ -1,0 +1,9 @@
+namespace RegistrierkasseChip.DataClasses
+{
+    public class AcosId50_Response : IntResult_Response
+    {
+        public AcosId50_Response()
+        {
+        }
+    }
+}

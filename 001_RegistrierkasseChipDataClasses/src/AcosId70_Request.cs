@@ -1,0 +1,8 @@
+namespace RegistrierkasseChip.DataClasses
+{
+    public class AcosId70_Request
+    {
+        public string RND_ICC { get; set; }
+        public string RND_IFD { get; set; }
+    }
+}

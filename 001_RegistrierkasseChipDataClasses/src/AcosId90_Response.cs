@@ -1,0 +1,8 @@
+namespace RegistrierkasseChip.DataClasses
+{
+    public class AcosId90_Response : IntResult_Response
+    {
+        public string card_set_pin { get; set; } = "";
+        public string card_set_puk { get; set; } = "";
+    }
+}

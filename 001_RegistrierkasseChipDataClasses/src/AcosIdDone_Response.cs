@@ -1,0 +1,9 @@
+namespace RegistrierkasseChip.DataClasses
+{
+    public class AcosIdDone_Response : IntResult_Response
+    {
+        public AcosIdDone_Response()
+        {
+        }
+    }
+}

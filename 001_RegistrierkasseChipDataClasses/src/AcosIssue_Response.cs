@@ -1,0 +1,9 @@
+namespace RegistrierkasseChip.DataClasses
+{
+    public class AcosIssue_Response : IntResult_Response
+    {
+        public AcosIssue_Response()
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace RegistrierkasseChip.DataClasses
+{
+    public class Cardos10_Response : IntResult_Response
+    {
+        public string MacRequest { get; set; } = "";
+    }
+
+}

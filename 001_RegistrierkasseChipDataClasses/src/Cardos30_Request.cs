@@ -1,0 +1,10 @@
+namespace RegistrierkasseChip.DataClasses
+{
+    public class Cardos30_Request
+    {
+        public Cardos30_Request()
+        {
+        }
+    }
+
+}

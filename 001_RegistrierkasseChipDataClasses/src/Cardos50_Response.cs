@@ -1,0 +1,9 @@
+namespace RegistrierkasseChip.DataClasses
+{
+    public class Cardos50_Response : IntResult_Response
+    {
+        public Cardos50_Response()
+        {
+        }
+    }
+}

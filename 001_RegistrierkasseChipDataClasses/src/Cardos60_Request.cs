@@ -1,0 +1,10 @@
+namespace RegistrierkasseChip.DataClasses
+{
+    public class Cardos60_Request
+    {
+        public Cardos60_Request()
+        {
+        }
+    }
+
+}

@@ -1,0 +1,9 @@
+namespace RegistrierkasseChip.DataClasses
+{
+    public class CardosIssue_Response : IntResult_Response
+    {
+        public CardosIssue_Response()
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace LibActivationClient
+{
+    public interface IProgressReporter
+    {
+        void setProgress(int percentFinished);
+    }
+}
