@@ -1,4 +1,4 @@
-using SolviDor.Logging;
+using ATrust.Logging;
 
 namespace LibActivationClient
 {

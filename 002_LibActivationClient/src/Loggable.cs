@@ -1,11 +1,11 @@
 using System;
-using SolviDor.Logging;
+using ATrust.Logging;
 
 namespace LibActivationClient
 {
 	/// <summary>
 	/// Wrapper class to log message either into file and to command line.
-	/// Il ogging via file is done via the SolviDor.Logging framework
+	/// Il ogging via file is done via the ATrust.Logging framework
 	/// \ingroup grp_activation_client
 	/// </summary>
 	public class Loggable

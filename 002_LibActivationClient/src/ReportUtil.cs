@@ -1,7 +1,7 @@
 using System;
 using System.Security.Cryptography.X509Certificates;
 using System.IO;
-using SolviDor.Logging;
+using ATrust.Logging;
 using Org.BouncyCastle.Math;
 
 namespace LibActivationClient

@@ -1,5 +1,5 @@
 using System.Net.Http;
-using SolviDor.Logging;
+using ATrust.Logging;
 using RegistrierkasseChip.DataClasses;
 
 namespace LibActivationClient
