@@ -145,7 +145,7 @@ namespace LibActivationClient
 
             progressReporter.setProgress(100);
 
-            if (!ok)
+            if (!ok && m_errCode == 0)
             {
                 m_errCode = -1;
             }

@@ -153,6 +153,13 @@ namespace VirtualCard
                 data = apdu.Skip(5).Take(lc).ToArray(); // a trailing Le byte is accepted
             }
             int offset = (apdu[2] << 8) | apdu[3];
+            if ((apdu[2] & 0x80) != 0 && (apdu[1] == 0xB0 || apdu[1] == 0xD6))
+            {
+                // a short EF identifier in P1 selects the current DF's EF whose file id ends in it; P2 is the offset
+                currentEf = currentDf.Children.Where(c => (c.Key & 0x1F) == (apdu[2] & 0x1F) && c.Value.Content != null)
+                    .Select(c => c.Value).FirstOrDefault();
+                offset = apdu[3];
+            }
             switch (apdu[1])
             {
                 case 0xA4: return Select(data);
