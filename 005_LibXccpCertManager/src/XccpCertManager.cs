@@ -74,6 +74,8 @@ public class XccpCertManager {
 		try {
 			if (dbConnString == "") {
 				conn.OpenFromConfig("ATrustDb");
+			} else {
+				conn.Open(dbConnString, DatabaseType.mssql);
 			}
 
 			cmd = new SqlCommand("SELECT [key],[value] from general_config where [key] in ('XccpServer', 'XccpPort')", conn.GetConnection_MSSQL());
@@ -112,6 +114,8 @@ public class XccpCertManager {
 		try {
 			if (dbConnString == "") {
 				conn.OpenFromConfig("ATrustDb");
+			} else {
+				conn.Open(dbConnString, DatabaseType.mssql);
 			}
 
 			cmd = new SqlCommand("SELECT [key],[value] from general_config where [key] in ('XccpB64', 'XccpPwd', 'XccpServer', 'XccpPort')", conn.GetConnection_MSSQL());
