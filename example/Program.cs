@@ -1,8 +1,11 @@
-// Example: activates the card in the reader as the activation client's caller does.
+// Example: activates the card in the reader as the activation client's caller does,
+// or sets and reads a card's UPC status at Karamel with the Xccp certificate and server from the database (App.config).
 // Usage: mono Example.exe <activation server URL> <prefix> <number> <email>
+//        mono Example.exe upc <ExtCardNr> [status, e.g. CERTS_ISSUED]
 using System;
 using System.Security.Cryptography.X509Certificates;
 using LibActivationClient;
+using LibCommon;
 using LibCommon.InputCheck;
 
 namespace Example
@@ -16,6 +19,10 @@ namespace Example
 
         public static int Main(string[] args)
         {
+            if (args.Length >= 2 && args[0] == "upc")
+            {
+                return Upc(args[1], args.Length > 2 ? args[2] : null);
+            }
             if (args.Length != 4)
             {
                 Console.Error.WriteLine("Usage: Example.exe <activation server URL> <prefix> <number> <email>");
@@ -52,6 +59,22 @@ namespace Example
             }
             Console.WriteLine(ReportUtil.GetIssueReport(cert, email));
             ReportUtil.AppendSuccessToCsv(cert, email);
+            return 0;
+        }
+
+        private static int Upc(string extCardNr, string status)
+        {
+            if (status != null && !KaramelFunctions.SetUpcStatus(extCardNr, (KaramelFunctions.UPC_STATUS)Enum.Parse(typeof(KaramelFunctions.UPC_STATUS), status)))
+            {
+                Console.Error.WriteLine("Setting the UPC status failed");
+                return 1;
+            }
+            if (!KaramelFunctions.GetUpcStatus(extCardNr, out KaramelFunctions.UPC_STATUS current))
+            {
+                Console.Error.WriteLine("Reading the UPC status failed");
+                return 1;
+            }
+            Console.WriteLine("UPC status of " + extCardNr + ": " + current);
             return 0;
         }
     }
