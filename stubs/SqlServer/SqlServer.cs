@@ -172,13 +172,13 @@ namespace SqlServer
             var message = new MemoryStream();
             while (true)
             {
-                byte[] header = ReadExactly(stream, 8);
+                byte[] header = Stubs.Framing.ReadExactly(stream, 8);
                 if (header == null)
                 {
                     return null;
                 }
                 type = header[0];
-                byte[] body = ReadExactly(stream, ((header[2] << 8) | header[3]) - 8);
+                byte[] body = Stubs.Framing.ReadExactly(stream, ((header[2] << 8) | header[3]) - 8);
                 if (body == null)
                 {
                     return null;
@@ -189,21 +189,6 @@ namespace SqlServer
                     return message.ToArray();
                 }
             }
-        }
-
-        private static byte[] ReadExactly(Stream stream, int count)
-        {
-            byte[] buffer = new byte[count];
-            for (int read = 0; read < count;)
-            {
-                int n = stream.Read(buffer, read, count - read);
-                if (n <= 0)
-                {
-                    return null;
-                }
-                read += n;
-            }
-            return buffer;
         }
 
         /// <summary>Sends a tabular result (type 4) in packets of at most the negotiated size.</summary>

@@ -72,27 +72,13 @@ namespace ATrust.Xccp
 
         public static byte[] ReadFrame(Stream stream)
         {
-            byte[] len = ReadExactly(stream, 4);
+            byte[] len = Stubs.Framing.ReadExactly(stream, 4) ?? throw new EndOfStreamException();
             if (BitConverter.IsLittleEndian)
             {
                 Array.Reverse(len);
             }
-            return ReadExactly(stream, BitConverter.ToInt32(len, 0));
+            return Stubs.Framing.ReadExactly(stream, BitConverter.ToInt32(len, 0)) ?? throw new EndOfStreamException();
         }
 
-        private static byte[] ReadExactly(Stream stream, int count)
-        {
-            byte[] buffer = new byte[count];
-            for (int read = 0; read < count;)
-            {
-                int n = stream.Read(buffer, read, count - read);
-                if (n <= 0)
-                {
-                    throw new EndOfStreamException();
-                }
-                read += n;
-            }
-            return buffer;
-        }
     }
 }

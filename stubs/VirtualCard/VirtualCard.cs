@@ -109,23 +109,8 @@ namespace VirtualCard
 
         private static byte[] ReadFrame(Stream stream)
         {
-            byte[] length = ReadExactly(stream, 2);
-            return length == null ? null : ReadExactly(stream, (length[0] << 8) | length[1]);
-        }
-
-        private static byte[] ReadExactly(Stream stream, int count)
-        {
-            byte[] buffer = new byte[count];
-            for (int read = 0; read < count;)
-            {
-                int n = stream.Read(buffer, read, count - read);
-                if (n <= 0)
-                {
-                    return null;
-                }
-                read += n;
-            }
-            return buffer;
+            byte[] length = Stubs.Framing.ReadExactly(stream, 2);
+            return length == null ? null : Stubs.Framing.ReadExactly(stream, (length[0] << 8) | length[1]);
         }
 
         private static void WriteFrame(Stream stream, byte[] payload)
