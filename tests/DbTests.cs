@@ -45,6 +45,7 @@ namespace Tests
             Assert.Equal(30, ConfigValues.EstimatedTimeForPinSet());
             Assert.Equal(60, ConfigValues.EstimatedTimeForCommand()); // not a number: the default
             Assert.Equal(5, ConfigValues.GetConfigInt("Missing", 5));
+            Assert.Equal(0, ConfigValues.GetConfigInt("WithSemicolon", 0));
             Assert.True(ConfigValues.IsTestSystem());
             Assert.True(ConfigValues.CheckBoolean("FlagTrue", false));
             Assert.True(ConfigValues.CheckBoolean("Flag1", false));

@@ -4,7 +4,7 @@ INSERT INTO config ([key], [value]) VALUES
     ('EstimatedTimeForPinSet', '30'),
     ('EstimatedTimeForCommand', 'soon'),
     ('TestSystem', 'YES'),
-    ('FlagTrue', 'true'), ('Flag1', '1'), ('FlagFalse', 'False'), ('FlagNo', 'no'), ('Flag0', '0'), ('FlagOther', 'maybe'),
+    ('FlagTrue', 'true'), ('WithSemicolon', 'a;b'), ('Flag1', '1'), ('FlagFalse', 'False'), ('FlagNo', 'no'), ('Flag0', '0'), ('FlagOther', 'maybe'),
     ('WebServiceRegistrierkasseChip', 'https://ws.example/rk'), ('WebServiceACOS', 'https://ws.example/acos'),
     ('WebServiceCardOS', 'https://ws.example/cardos'), ('WebServiceAcosId', 'https://ws.example/acosid'),
     ('WebServiceOnlineCrs', 'https://ws.example/crs');

@@ -253,7 +253,9 @@ namespace SqlServer
 
         private static IEnumerable<string> Statements(string sql)
         {
-            return Regex.Replace(sql, "--[^\n]*", "").Split(';').Where(s => s.Trim() != "");
+            // split at each ';' outside a string literal
+            return Regex.Matches(Regex.Replace(sql, "--[^\n]*", ""), "(?:'(?:[^']|'')*'|[^;'])+").Cast<Match>()
+                .Select(m => m.Value).Where(s => s.Trim() != "");
         }
 
         private static List<string> Tokens(string statement)
