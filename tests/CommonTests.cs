@@ -112,6 +112,8 @@ namespace Tests
             Assert.False(ArrayCompare.compare(a, 1, new[] { 9, 2, 4 }, 1, 2));
             Assert.False(ArrayCompare.compare(a, 3, new[] { 4, 5 }, 0, 2));
             Assert.False(ArrayCompare.compare(a, -1, new[] { 1 }, 0, 1));
+            Assert.False(ArrayCompare.compare(a, 0, a, 1, 2));
+            Assert.False(ArrayCompare.compare(a, 0, a, 0, 99));
         }
 
         [Fact]

@@ -24,10 +24,6 @@ namespace LibCommon
             {
                 return false;
             }
-            if (a1 == a2) // Reference Identification
-            {
-                return true;
-            }
             if (startIndex1 < 0 || startIndex2 < 0 || length < 0)
             {
                 return false;
@@ -39,6 +35,10 @@ namespace LibCommon
             if (startIndex2 + length > a2.Length)
             {
                 return false;
+            }
+            if (a1 == a2 && startIndex1 == startIndex2) // Reference Identification
+            {
+                return true;
             }
             EqualityComparer<T> comparator = EqualityComparer<T>.Default;
             for (int i = 0; i < length; i++)
