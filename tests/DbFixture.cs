@@ -96,26 +96,32 @@ namespace Tests
             return free;
         }
 
+        /// <summary>A self-issued certificate, valid from yesterday until the given time from now, and its private key.</summary>
+        public static X509Certificate MakeCert(string subject, long serial, TimeSpan validFor, out AsymmetricKeyParameter privateKey)
+        {
+            var keys = new RsaKeyPairGenerator();
+            keys.Init(new KeyGenerationParameters(new SecureRandom(), 1024));
+            AsymmetricCipherKeyPair pair = keys.GenerateKeyPair();
+            var gen = new X509V3CertificateGenerator();
+            gen.SetSerialNumber(BigInteger.ValueOf(serial));
+            gen.SetSubjectDN(new X509Name(subject));
+            gen.SetIssuerDN(new X509Name(subject));
+            gen.SetNotBefore(DateTime.UtcNow.AddDays(-1));
+            gen.SetNotAfter(DateTime.UtcNow.Add(validFor));
+            gen.SetPublicKey(pair.Public);
+            privateKey = pair.Private;
+            return gen.Generate(new Asn1SignatureFactory("SHA256WITHRSA", pair.Private));
+        }
+
         /// <summary>A PKCS#12 (BouncyCastle writes it with 3DES, which Mono imports) of a key and a certificate valid for an hour.</summary>
         public static string MakeP12(string password)
         {
-            var random = new SecureRandom();
-            var keys = new RsaKeyPairGenerator();
-            keys.Init(new KeyGenerationParameters(random, 1024));
-            AsymmetricCipherKeyPair pair = keys.GenerateKeyPair();
-            var gen = new X509V3CertificateGenerator();
-            gen.SetSerialNumber(BigInteger.ValueOf(42));
-            gen.SetSubjectDN(new X509Name("CN=Xccp Client"));
-            gen.SetIssuerDN(new X509Name("CN=Xccp Client"));
-            gen.SetNotBefore(DateTime.UtcNow.AddDays(-1));
-            gen.SetNotAfter(DateTime.UtcNow.AddHours(1));
-            gen.SetPublicKey(pair.Public);
-            X509Certificate cert = gen.Generate(new Asn1SignatureFactory("SHA256WITHRSA", pair.Private));
+            X509Certificate cert = MakeCert("CN=Xccp Client", 42, TimeSpan.FromHours(1), out AsymmetricKeyParameter key);
             var store = new Pkcs12Store();
-            store.SetKeyEntry("xccp", new AsymmetricKeyEntry(pair.Private), new[] { new X509CertificateEntry(cert) });
+            store.SetKeyEntry("xccp", new AsymmetricKeyEntry(key), new[] { new X509CertificateEntry(cert) });
             using (var stream = new MemoryStream())
             {
-                store.Save(stream, password.ToCharArray(), random);
+                store.Save(stream, password.ToCharArray(), new SecureRandom());
                 return Convert.ToBase64String(stream.ToArray());
             }
         }
