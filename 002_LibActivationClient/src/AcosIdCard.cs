@@ -85,7 +85,7 @@ namespace LibActivationClient
                     apdu.Le = 0;
                     Response apduResponse = isoReader.Transmit(apdu);
 
-                    if (apduResponse.StatusWord != 0x9000)
+                    if (apduResponse.StatusWord != 0x9000 && apduResponse.StatusWord != 0x6282) // 6282: the end of the file came before 256 bytes
                         break;
 
                     byte[] readData = apduResponse.GetData();

@@ -83,7 +83,7 @@ namespace LibActivationClient
             };
             Response apduRes = isoReader.Transmit(apdu);
             response = ByteArrayToHexStringSave(apduRes.GetData());
-            bool b = apduRes.StatusWord == 0x9000;
+            bool b = apduRes.StatusWord == 0x9000 || apduRes.StatusWord == 0x6282; // 6282: the whole file, shorter than Le
 
             if (!b)
             {

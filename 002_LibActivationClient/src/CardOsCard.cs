@@ -106,7 +106,7 @@ namespace LibActivationClient
                     };
 
                     Response resp = isoReader.Transmit(apdu);
-                    if (resp.StatusWord != 0x9000)
+                    if (resp.StatusWord != 0x9000 && resp.StatusWord != 0x6282) // 6282: the end of the file came before 256 bytes
                     {
                         break;
                     }

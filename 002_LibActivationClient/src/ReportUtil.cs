@@ -81,7 +81,7 @@ namespace LibActivationClient
 			string ordnungsbegriff = GetOrdnungsbegriff(cert);
 			var names = ordnungsbegriff.Split(' ');
 			string vorname = names[0];
-			string nachname = names[1];
+			string nachname = names.Length > 1 ? names[1] : "";
 			string d = ";";
 			string data = vorname + d + nachname + d + mail + d + DateTime.Now.ToString() + d + result;
 

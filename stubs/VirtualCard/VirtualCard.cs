@@ -197,7 +197,8 @@ namespace VirtualCard
             {
                 return Sw(0x6B00);
             }
-            return Ok(currentEf.Content.Skip(offset).Take(le));
+            byte[] data = currentEf.Content.Skip(offset).Take(le).ToArray();
+            return data.Length < le ? data.Concat(Sw(0x6282)).ToArray() : Ok(data); // 6282: the end of the file came before Le bytes
         }
 
         private byte[] ReadRecord(int number)
