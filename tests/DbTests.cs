@@ -2,6 +2,7 @@ using System;
 using System.Data.Odbc;
 using System.Data.SqlClient;
 using System.IO;
+using System.Reflection;
 using LibCommon;
 using LibXccpCertManager;
 using Xunit;
@@ -208,6 +209,9 @@ namespace Tests
                 db.ConnectionStrings.Remove("ATrustDb");
                 db.SaveConfig();
                 Assert.NotNull(XccpCertManager.getCert());
+                typeof(XccpCertManager).GetField("xccpServer", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+                XccpCertManager.getXccpServer(out string server, out int port); // loads the server from the database anew
+                Assert.Equal(db.XccpPort, port);
             }
             finally
             {

@@ -55,7 +55,7 @@ public class XccpCertManager {
 		X509Certificate2 result = null;
 		try {
 			byte[] p12data = Convert.FromBase64String(CertBase64);
-			result = new X509Certificate2(p12data, CertPwd, X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.PersistKeySet);
+			result = new X509Certificate2(p12data, CertPwd, X509KeyStorageFlags.MachineKeySet);
 			p12Store = new Pkcs12Store(new MemoryStream(p12data), CertPwd.ToCharArray());
 		} catch (Exception ex) {
 			MetaLogging.Instance().LogError("Import exception: " + ex.Message);
