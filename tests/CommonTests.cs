@@ -39,6 +39,9 @@ namespace Tests
             Assert.True(StNrNumber.Check(nr));
             Assert.False(StNrNumber.Check("123456789"));
             Assert.False(StNrNumber.Check("1234a/6789"));
+            nr = "123";
+            StNrNumber.Format(ref nr); // too short for the slash: the check fails
+            Assert.False(StNrNumber.Check(nr));
         }
 
         [Theory]

@@ -26,7 +26,7 @@ namespace Tests
         public readonly string ConnectionString;
         public readonly string P12Base64;
         public readonly int XccpPort = FreePort();
-        private readonly int port = FreePort();
+        public readonly int Port = FreePort();
         private SqlServer.Server server;
 
         public DbFixture()
@@ -41,9 +41,9 @@ namespace Tests
             string data = Path.GetTempFileName();
             File.WriteAllText(data, "INSERT INTO general_config ([key], [value]) VALUES ('XccpB64', '" + P12Base64 + "'), ('XccpPwd', 'xccp-secret'), "
                 + "('XccpServer', '127.0.0.1'), ('XccpPort', '" + XccpPort + "')");
-            server = new SqlServer.Server(port, scripts.Select(s => Path.Combine(root, s)).Concat(new[] { data }).ToArray());
+            server = new SqlServer.Server(Port, scripts.Select(s => Path.Combine(root, s)).Concat(new[] { data }).ToArray());
             server.Start();
-            ConnectionString = "Data Source=127.0.0.1," + port + ";User ID=sa;Password=stand-in;Pooling=false;Connect Timeout=10";
+            ConnectionString = "Data Source=127.0.0.1," + Port + ";User ID=sa;Password=stand-in;Pooling=false;Connect Timeout=10";
             ConnectionStrings["DefaultTable"] = ConnectionString;
             ConnectionStrings["ATrustDb"] = ConnectionString;
             SaveConfig();

@@ -2,6 +2,8 @@ using System;
 using System.Data.Odbc;
 using System.Data.SqlClient;
 using System.IO;
+using System.Linq;
+using System.Net.NetworkInformation;
 using System.Reflection;
 using LibCommon;
 using LibXccpCertManager;
@@ -38,6 +40,13 @@ namespace Tests
             Assert.Equal("https://ws.example/cardos", ConfigValues.GetWebServiceCardOS());
             Assert.Equal("https://ws.example/acosid", ConfigValues.GetWebServiceAcosId());
             Assert.Equal("https://ws.example/crs", ConfigValues.GetWebServiceOnlineCrs());
+
+            // a NULL value fails the read, which leaves no connection open
+            Func<int> open = () => IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections()
+                .Count(c => c.RemoteEndPoint.Port == db.Port && c.State == TcpState.Established);
+            int before = open();
+            Assert.False(ConfigValues.GetConfigFromConfigTable("NullValue", out _));
+            Assert.Equal(before, open());
         }
 
         [Fact]

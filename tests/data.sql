@@ -7,7 +7,7 @@ INSERT INTO config ([key], [value]) VALUES
     ('FlagTrue', 'true'), ('WithSemicolon', 'a;b'), ('Flag1', '1'), ('FlagFalse', 'False'), ('FlagNo', 'no'), ('Flag0', '0'), ('FlagOther', 'maybe'),
     ('WebServiceRegistrierkasseChip', 'https://ws.example/rk'), ('WebServiceACOS', 'https://ws.example/acos'),
     ('WebServiceCardOS', 'https://ws.example/cardos'), ('WebServiceAcosId', 'https://ws.example/acosid'),
-    ('WebServiceOnlineCrs', 'https://ws.example/crs');
+    ('WebServiceOnlineCrs', 'https://ws.example/crs'), ('NullValue', NULL);
 
 INSERT INTO BKU (BkuName, MinVersion, portable, ATrustExt, G2, G3, G4, ACOS) VALUES
     ('MOCCA', '1.3', 1, 0, 1, 0, 0, 0),

@@ -205,6 +205,7 @@ namespace LibCommon
             catch (System.Exception e)
             {
                 MetaLogging.Instance().LogError("GetConfigFromDb", "Exception reading from config table (will try to read from config file)", e);
+                DbConn.CloseDbConn(conn);
                 return false;
             }
             DbConn.CloseDbConn(conn);

@@ -239,7 +239,10 @@ namespace LibCommon
                 webRequest.ContentType = "application/json";
                 if (request != null)
                 {
-                    webRequest.GetRequestStream().Write(request, 0, request.Length);
+                    using (Stream requestStream = webRequest.GetRequestStream())
+                    {
+                        requestStream.Write(request, 0, request.Length);
+                    }
                 }
                 else
                 {

@@ -69,7 +69,7 @@ namespace LibCommon
 				return false;
 			}
 
-			return true;
+			return vers != null;
 		}
 		// ----------------------------------------------------------------
 		public static bool IsPortable(string program, Version vers)

@@ -19,7 +19,8 @@ namespace LibCommon.InputCheck
 			number = number.Replace("\\", "");
 
 			// insert slash
-			number = number.Insert(5, "/");
+			if (number.Length >= 5)
+				number = number.Insert(5, "/");
 
 		}
 
