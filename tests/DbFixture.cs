@@ -36,7 +36,7 @@ namespace Tests
             {
                 root = Path.GetDirectoryName(root.TrimEnd('/'));
             }
-            string[] scripts = { "003_LibCommon/sql/schema.sql", "005_LibXccpCertManager/sql/schema.sql", "tests/data.sql" };
+            string[] scripts = { "LibCommon/sql/schema.sql", "LibXccpCertManager/sql/schema.sql", "tests/data.sql" };
             P12Base64 = MakeP12("xccp-secret");
             string data = Path.GetTempFileName();
             File.WriteAllText(data, "INSERT INTO general_config ([key], [value]) VALUES ('XccpB64', '" + P12Base64 + "'), ('XccpPwd', 'xccp-secret'), "
