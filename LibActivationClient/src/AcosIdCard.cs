@@ -48,11 +48,11 @@ namespace LibActivationClient
             X509Certificate2 cert = null;
             try
             {
-                byte[] ushCertAsn1 = ReadCertificateX();
+                byte[] certAsn1 = ReadCertificateX();
 
-                if (ushCertAsn1 != null && ushCertAsn1.Length > 0)
+                if (certAsn1 != null && certAsn1.Length > 0)
                 {
-                    cert = new X509Certificate2(ushCertAsn1);
+                    cert = new X509Certificate2(certAsn1);
                 }
             }
             catch (System.Exception)

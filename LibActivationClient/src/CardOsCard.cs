@@ -61,7 +61,7 @@ namespace LibActivationClient
         {
 
             // read certificate from card
-            X509Certificate2 clw_cert = null;
+            X509Certificate2 certificate = null;
             try
             {
                 byte[] cert = ReadCertificateX();
@@ -69,7 +69,7 @@ namespace LibActivationClient
                 {
                     if (cert.Length > 0)
                     {
-                        clw_cert = new X509Certificate2(cert);
+                        certificate = new X509Certificate2(cert);
                     }
                 }
             }
@@ -77,7 +77,7 @@ namespace LibActivationClient
             {
                 LogError("Error reading certificate " + e.Message);
             }
-            return clw_cert;
+            return certificate;
         }
 
         private byte[] ReadCertificateX()

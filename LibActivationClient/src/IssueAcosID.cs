@@ -174,19 +174,19 @@ namespace LibActivationClient
                 return false;
             }
 
-            if (!m_server.Step10(authIcc, out string smpukss))
+            if (!m_server.Step10(authIcc, out string macRequest))
             {
                 LogError("error cardos10 call server");
                 return false;
             }
 
-            if(!m_card.AcosId2(smpukss, out string mrs))
+            if(!m_card.AcosId2(macRequest, out string smpukss))
             {
                 LogError("error cardos2");
                 return false;
             }
 
-            if(!m_server.Step20(mrs))
+            if(!m_server.Step20(smpukss))
             {
                 LogError("error cardos20 call server");
                 return false;
@@ -222,25 +222,25 @@ namespace LibActivationClient
         {
             string authIfd;
 
-            if(!m_card.AcosId4(out string enc_cert_in, out string enc_cert_out, out string rndicc, out string RND_IFD))
+            if(!m_card.AcosId4(out string C_X509_CH_AUT, out string C_X509_CA_CS, out string rndicc, out string RND_IFD))
             {
                 LogError("error AcosId4 call card");
                 return false;
             }
 
-            if (!m_server.Step40(enc_cert_in, enc_cert_out, rndicc, RND_IFD, out authIfd))
+            if (!m_server.Step40(C_X509_CH_AUT, C_X509_CA_CS, rndicc, RND_IFD, out authIfd))
             {
                 LogError("error Step40 call server");
                 return false;
             }
 
-            if(!m_card.ExternalAuthenticate(authIfd, out string mrk))
+            if(!m_card.ExternalAuthenticate(authIfd, out string authIcc))
             {
                 LogError("error ExternalAuthenticate call card");
                 return false;
             }
 
-            if(!m_server.Step50(mrk))
+            if(!m_server.Step50(authIcc))
             {
                 LogError("error Step50 call server");
                 return false;
@@ -269,31 +269,31 @@ namespace LibActivationClient
 
         private bool WriteMfAcosId()
         {
-            if (!m_card.AcosId7(out string ef_version, out string RND_IFD))
+            if (!m_card.AcosId7(out string rndicc, out string RND_IFD))
             {
                 LogError("error AcosId7 call card");
                 return false;
             }
 
-            if(!m_server.Step70(ef_version, RND_IFD, out string persdata))
+            if(!m_server.Step70(rndicc, RND_IFD, out string authIfd))
             {
                 LogError("error Step70 call server");
                 return false;
             }
 
-            if (!m_card.ExternalAuthenticate(persdata, out string MrNNA))
+            if (!m_card.ExternalAuthenticate(authIfd, out string authIcc))
             {
                 LogError("error ExternalAuthenticate call card");
                 return false;
             }
 
-            if (!m_server.Step80(MrNNA, out string cin_topic))
+            if (!m_server.Step80(authIcc, out string persdata))
             {
                 LogError("error Step80 call server");
                 return false;
             }
 
-            if(!m_card.WriteCinCsnAcosId(cin_topic))
+            if(!m_card.WriteCinCsnAcosId(persdata))
             {
                 LogError("error WriteCinCsnAcosId call card");
                 return false;

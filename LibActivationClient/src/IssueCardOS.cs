@@ -174,19 +174,19 @@ namespace LibActivationClient
 				return false;
 			}
 
-			if (!m_server.Cardos10(authIcc, out string smpukss))
+			if (!m_server.Cardos10(authIcc, out string macRequest))
 			{
 				LogError("error cardos10 call server");
 				return false;
 			}
 
-			if(!m_card.Cardos2(smpukss, out string mrs))
+			if(!m_card.Cardos2(macRequest, out string smpukss))
 			{
 				LogError("error cardos2");
 				return false;
 			}
 
-			if(!m_server.Cardos20(mrs))
+			if(!m_server.Cardos20(smpukss))
 			{
 				LogError("error cardos20 call server");
 				return false;
@@ -220,25 +220,25 @@ namespace LibActivationClient
 
 		private bool WriteEncCardos()
 		{
-			if(!m_card.Cardos4(out string enc_cert_in, out string enc_cert_out, out string rndicc, out string RND_IFD))
+			if(!m_card.Cardos4(out string C_X509_CH_AUT, out string C_X509_CA_CS, out string rndicc, out string RND_IFD))
 			{
 				LogError("error cardos4 call card");
 				return false;
 			}
 
-			if (!m_server.Cardos40(enc_cert_in, enc_cert_out, rndicc, RND_IFD, out string authIfd))
+			if (!m_server.Cardos40(C_X509_CH_AUT, C_X509_CA_CS, rndicc, RND_IFD, out string authIfd))
 			{
 				LogError("error acos 40 call server");
 				return false;
 			}
 
-			if(!m_card.ExternalAuthenticate(authIfd, out string mrk))
+			if(!m_card.ExternalAuthenticate(authIfd, out string authIcc))
 			{
 				LogError("error cardos5 call card");
 				return false;
 			}
 
-			if(!m_server.Cardos50(mrk))
+			if(!m_server.Cardos50(authIcc))
 			{
 				LogError("error acos 50 call server");
 				return false;
@@ -267,31 +267,31 @@ namespace LibActivationClient
 
 		private bool WriteMfCardos()
 		{
-			if(!m_card.Cardos7(out string ef_version, out string RND_IFD))
+			if(!m_card.Cardos7(out string rndicc, out string RND_IFD))
 			{
 				LogError("error cardos7 call card");
 				return false;
 			}
 
-			if(!m_server.Cardos70(ef_version, RND_IFD, out string persdata))
+			if(!m_server.Cardos70(rndicc, RND_IFD, out string authIfd))
 			{
 				LogError("error cardos 70 call server");
 				return false;
 			}
 
-			if(!m_card.ExternalAuthenticate(persdata, out string MrNNA))
+			if(!m_card.ExternalAuthenticate(authIfd, out string authIcc))
 			{
 				LogError("error cardos5 call card");
 				return false;
 			}
 
-			if(!m_server.Cardos80(MrNNA, out string cinTopic))
+			if(!m_server.Cardos80(authIcc, out string persdata))
 			{
 				LogError("error cardos 80 call server");
 				return false;
 			}
 
-			if(!m_card.WriteCinCsnCardos(cinTopic))
+			if(!m_card.WriteCinCsnCardos(persdata))
 			{
 				LogError("error WriteCinCsn call card");
 				return false;

@@ -23,7 +23,7 @@ namespace LibActivationClient
             MAC_CP = null;
             string uri = baseurl + "Session/" + UrlEncode(sessionid) + "/acos/step0";
 
-            var Acos0_Request = new Acos0_Request
+            var request = new Acos0_Request
             {
                 PK_ICC_AUTH_CV_Cert = PK_ICC_AUTH_CV_Cert,
                 RND_ICC = RND_ICC,
@@ -32,7 +32,7 @@ namespace LibActivationClient
                 ID_IFD = ID_IFD,
             };
 
-            HttpResponse httpResult = SerializeAndExecute(uri, Acos0_Request);
+            HttpResponse httpResult = SerializeAndExecute(uri, request);
             int scode = httpResult.GetIntStatusCode();
             if (200 != scode)
             {

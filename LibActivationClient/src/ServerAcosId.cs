@@ -18,7 +18,7 @@ namespace LibActivationClient
             authIfd = null;
             string uri = baseurl + "Session/" + UrlEncode(sessionid) + "/AcosId/step0";
 
-            var AcosId0_Request = new AcosId0_Request
+            var request = new AcosId0_Request
             {
                 EF_Version = ef_version,
                 C_X509_CH_DS = C_X509_CH_DS,
@@ -27,7 +27,7 @@ namespace LibActivationClient
                 RND_IFD = RND_IFD
             };
 
-            HttpResponse httpResult = SerializeAndExecute(uri, AcosId0_Request);
+            HttpResponse httpResult = SerializeAndExecute(uri, request);
             bool success = ParseAndErrorCheck(httpResult, out AcosId0_Response response);
             if (success)
             {
@@ -42,12 +42,12 @@ namespace LibActivationClient
             MacRequest = null;
             string uri = baseurl + "Session/" + UrlEncode(sessionid) + "/AcosId/step10";
 
-            var AcosId10_Request = new AcosId10_Request
+            var request = new AcosId10_Request
             {
                 AuthIcc = AuthIcc,
             };
 
-            HttpResponse httpResult = SerializeAndExecute(uri, AcosId10_Request);
+            HttpResponse httpResult = SerializeAndExecute(uri, request);
             bool success = ParseAndErrorCheck(httpResult, out AcosId10_Response response);
             if (success)
             {
@@ -61,12 +61,12 @@ namespace LibActivationClient
         {
             string uri = baseurl + "Session/" + UrlEncode(sessionid) + "/AcosId/step20";
 
-            var AcosId20_Request = new AcosId20_Request
+            var request = new AcosId20_Request
             {
                 SMPuKSS = SMPuKSS,
             };
 
-            HttpResponse httpResult = SerializeAndExecute(uri, AcosId20_Request);
+            HttpResponse httpResult = SerializeAndExecute(uri, request);
             return HasResultObjectWithStatus0(httpResult);
         }
 
@@ -106,7 +106,7 @@ namespace LibActivationClient
             AUTH_IFD = null;
             string uri = baseurl + "Session/" + UrlEncode(sessionid) + "/AcosId/step40";
 
-            var AcosId40_Request = new AcosId40_Request
+            var request = new AcosId40_Request
             {
                 C_X509_CH_AUT = C_X509_CH_AUT,
                 C_X509_CA_CS = C_X509_CA_CS,
@@ -114,7 +114,7 @@ namespace LibActivationClient
                 RND_IFD = RND_IFD,
             };
 
-            HttpResponse httpResult = SerializeAndExecute(uri, AcosId40_Request);
+            HttpResponse httpResult = SerializeAndExecute(uri, request);
             bool success = ParseAndErrorCheck(httpResult, out AcosId40_Response response);
             if (success)
             {
@@ -129,12 +129,12 @@ namespace LibActivationClient
         {
             string uri = baseurl + "Session/" + UrlEncode(sessionid) + "/AcosId/step50";
 
-            var AcosId50_Request = new AcosId50_Request
+            var request = new AcosId50_Request
             {
                 AuthIcc = AuthIcc,
             };
 
-            HttpResponse httpResult = SerializeAndExecute(uri, AcosId50_Request);
+            HttpResponse httpResult = SerializeAndExecute(uri, request);
             return HasResultObjectWithStatus0(httpResult);
         }
 
@@ -165,13 +165,13 @@ namespace LibActivationClient
             AUTH_IFD = "";
             string uri = baseurl + "Session/" + UrlEncode(sessionid) + "/AcosId/step70";
 
-            var AcosId70_Request = new AcosId70_Request
+            var request = new AcosId70_Request
             {
                 RND_ICC = rndicc,
                 RND_IFD = RND_IFD,
             };
 
-            HttpResponse httpResult = SerializeAndExecute(uri, AcosId70_Request);
+            HttpResponse httpResult = SerializeAndExecute(uri, request);
 
             bool success = ParseAndErrorCheck(httpResult, out AcosId70_Response response);
             if (success)
@@ -187,12 +187,12 @@ namespace LibActivationClient
             persdata = "";
             string uri = baseurl + "Session/" + UrlEncode(sessionid) + "/AcosId/step80";
 
-            var AcosId80_Request = new AcosId80_Request
+            var request = new AcosId80_Request
             {
                 AuthIcc = AuthIcc,
             };
 
-            HttpResponse httpResult = SerializeAndExecute(uri, AcosId80_Request);
+            HttpResponse httpResult = SerializeAndExecute(uri, request);
 
             bool success = ParseAndErrorCheck(httpResult, out AcosId80_Response response);
             if (success)
