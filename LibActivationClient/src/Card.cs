@@ -67,8 +67,7 @@ namespace LibActivationClient
             byte[] statusBytes = {apduRes.SW1, apduRes.SW2};          
 
             responseStatus = ByteArrayToHexStringSave(statusBytes);
-            bool b = true;
-            return b;
+            return true;
         }
 
         internal bool ReadBinary(out string response)

@@ -80,8 +80,7 @@ namespace LibActivationClient
 
         internal bool HasResultObjectWithStatus0(HttpResponse req)
         {
-            bool ret = ParseAndErrorCheck(req, out IntResult_Response _);
-            return ret;
+            return ParseAndErrorCheck(req, out IntResult_Response _);
         }
 
         internal bool ParseAndErrorCheck<T>(HttpResponse restresponse, out T response) where T : IntResult_Response
@@ -119,14 +118,12 @@ namespace LibActivationClient
         internal HttpResponse ExecutePlainPost(string uri)
         {
             RestClient restClient = new RestClient(uri);
-            HttpResponse resp = restClient.Post("","");
-            return resp;
+            return restClient.Post("","");
         }
         internal HttpResponse ExecutePlainDelete(string uri)
         {
             RestClient restClient = new RestClient(uri);
-            HttpResponse resp = restClient.Delete("");
-            return resp;
+            return restClient.Delete("");
         }
         internal HttpResponse SerializeAndExecute(string uri, object toSerialize )
         {
@@ -136,8 +133,7 @@ namespace LibActivationClient
         internal HttpResponse ExecuteJson( string uri, string jsonString )
         {
             RestClient restClient = new RestClient(uri);
-            HttpResponse resp = restClient.Post("", jsonString);
-            return resp;
+            return restClient.Post("", jsonString);
         }
 
         internal string UrlEncode( string s )

@@ -51,9 +51,7 @@ namespace LibActivationClient
         {
             string uri = baseurl + "Session/" + UrlEncode(sessionid) + "/acos/step10";
 
-            object toSerialize = null;
-
-            HttpResponse httpResult = SerializeAndExecute(uri, toSerialize);
+            HttpResponse httpResult = SerializeAndExecute(uri, null);
             return HasResultObjectWithStatus0(httpResult);
         }
 
@@ -93,9 +91,7 @@ namespace LibActivationClient
             AUTH_IFD = null;
             string uri = baseurl + "Session/" + UrlEncode(sessionid) + "/acos/step30";
 
-            string json = "";
-
-            HttpResponse httpResult = ExecuteJson(uri, json);
+            HttpResponse httpResult = ExecuteJson(uri, "");
             int scode = httpResult.GetIntStatusCode();
             if (200 != scode)
             {
@@ -120,9 +116,7 @@ namespace LibActivationClient
             dec_infobox_resp = null;
             string uri = baseurl + "Session/" + UrlEncode(sessionid) + "/acos/step40";
 
-            string json = "";
-
-            HttpResponse httpResult = ExecuteJson(uri, json);
+            HttpResponse httpResult = ExecuteJson(uri, "");
             int scode = httpResult.GetIntStatusCode();
             if (200 != scode)
             {

@@ -59,8 +59,7 @@ namespace LibActivationClient
             var cardOs = new CardOsCard();
             cardOs.InitCardOS(readerName);
 
-            var cert = cardOs.ReadCertificate();
-            return cert;
+            return cardOs.ReadCertificate();
         }
 
         /**
@@ -72,8 +71,7 @@ namespace LibActivationClient
             var acosId = new AcosIdCard();
             acosId.Init(readerName);
 
-            var cert = acosId.ReadCertificate();
-            return cert;
+            return acosId.ReadCertificate();
         }
 
         /**

@@ -20,8 +20,7 @@ namespace LibActivationClient
             byte[] bin = new byte[command_str.Length / 2];
             for (int i = 0; i < command_str.Length; i += 2)
             {
-                int tempVal = Hex2Int(command_str.Substring(i, 2));
-                bin[(i / 2)] = (byte)tempVal;
+                bin[i / 2] = (byte)Hex2Int(command_str.Substring(i, 2));
             }
             return bin;
         }
@@ -33,8 +32,8 @@ namespace LibActivationClient
 
         public static void Split<T>(T[] array, int index, out T[] first, out T[] second)
         {
-            first = array.Take((int)index).ToArray();
-            second = array.Skip((int)index).ToArray();
+            first = array.Take(index).ToArray();
+            second = array.Skip(index).ToArray();
         }
 
         public static String BytesToHexString(Byte[] data)
@@ -48,17 +47,11 @@ namespace LibActivationClient
             // encode
             DerOctetString os = new DerOctetString(data);
 
-            // skip tag an length
-            var enc = os.GetEncoded();
-            var taglen = enc.Skip(0 + 1).ToArray();
-
             // skip tag an length (attention DER encoding is changed using 1 byte extra size (1000557F for length 0x7F else short length -> subsequent octet data shifted 1 byte if 0x7F
-            byte[] taglen2 = os.GetDerEncoded().Skip(0 + 1).ToArray();
+            byte[] lengthAndData = os.GetDerEncoded().Skip(1).ToArray();
 
             // put together tag and data
-            byte[] tagged = (new byte[] { tag }).Concat(taglen2).ToArray();
-
-            return tagged;
+            return (new byte[] { tag }).Concat(lengthAndData).ToArray();
         }
 
     }

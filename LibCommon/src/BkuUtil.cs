@@ -16,7 +16,7 @@ namespace LibCommon
                 MetaLogging.Instance().LogError("xmlrequest object is empty");
                 return false;
             }
-            return resp.LoadFromString((string)xmlreq);
+            return resp.LoadFromString(xmlreq);
         }
 
     }

@@ -254,7 +254,7 @@ namespace LibCommon
                 using (var ms = new MemoryStream())
                 {
                     stream.CopyTo(ms);
-                    respCMSBuffer = ms.ToArray(); ;
+                    respCMSBuffer = ms.ToArray();
                 }
                                 
             }

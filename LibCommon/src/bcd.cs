@@ -20,8 +20,7 @@ namespace LibCommon
             Byte[] rv = new Byte[realCommand.Length / 2];
             for (int i = 0; i < realCommand.Length; i += 2)
             {
-                int val = hex2int(realCommand.Substring(i, 2));
-                rv[i / 2] = (Byte)val;
+                rv[i / 2] = (Byte)hex2int(realCommand.Substring(i, 2));
             }
             return rv;
         }
@@ -31,8 +30,7 @@ namespace LibCommon
             StringBuilder result = new StringBuilder(data.Length * 2);
             for (int i = 0; i < data.Length; ++i)
             {
-                int val = data[i];
-                result.AppendFormat("{0:X2}", val);
+                result.AppendFormat("{0:X2}", data[i]);
             }
             return(result.ToString());
         }

@@ -21,9 +21,7 @@ public class XccpMessaging {
 		if (Port == 0)
 			Port = port;
 
-		XCCP com = new XCCP(Host, Port);
-
-		return com;
+		return new XCCP(Host, Port);
 	}
 
 	public static String sendUnsigned(string msg, string strHost = "", int iPort = 0) {
