@@ -5,7 +5,7 @@ namespace LibActivationClient
 {
 	/// <summary>
 	/// Wrapper class to log message either into file and to command line.
-	/// Il ogging via file is done via the ATrust.Logging framework
+	/// Logging into the file is done via the ATrust.Logging framework
 	/// \ingroup grp_activation_client
 	/// </summary>
 	public class Loggable

@@ -110,15 +110,15 @@ namespace LibCommon
                 ATrust.Logging.Log.Error(sid, "Error executing Karma command, StatusCode is " + statusCode);
                 return false;
             }
-            XmlNodeList returnedChallenge = xmlDocReturned.GetElementsByTagName("UPC-Get");
-            if (returnedChallenge == null || returnedChallenge.Count <= 0)
+            XmlNodeList upcGetNodes = xmlDocReturned.GetElementsByTagName("UPC-Get");
+            if (upcGetNodes == null || upcGetNodes.Count <= 0)
             {
                 ATrust.Logging.Log.Error(sid, "Error executing Karma command, bad response: " + resp);
                 return false;
             }
 
             int status;
-            if (Int32.TryParse(returnedChallenge[0].Attributes["Status"].Value, out status))
+            if (Int32.TryParse(upcGetNodes[0].Attributes["Status"].Value, out status))
             {
                 cardStatus = status;
             }
@@ -138,13 +138,13 @@ namespace LibCommon
             }
             string sid = sidNodes[0].InnerText;            
 
-            XmlNodeList trustSiteResNodes = xmlDocReturned.GetElementsByTagName("Status");
-            if (trustSiteResNodes == null || trustSiteResNodes.Count <= 0)
+            XmlNodeList statusNodes = xmlDocReturned.GetElementsByTagName("Status");
+            if (statusNodes == null || statusNodes.Count <= 0)
             {
                 ATrust.Logging.Log.Error(sid, "Error parsing XML, getting Status Node failed");
                 return false;
             }
-            string statusCode = trustSiteResNodes[0].Attributes["StatusCode"].Value;
+            string statusCode = statusNodes[0].Attributes["StatusCode"].Value;
             if (statusCode != "0")
             {
                 ATrust.Logging.Log.Error(sid, "Error executing Karma command, StatusCode is " + statusCode);
@@ -168,12 +168,12 @@ namespace LibCommon
             header.SetAttribute("Version", "1");
             header.SetAttribute("Timestamp", DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss"));
             requ.AppendChild(header);
-            XmlElement eid = xmlDoc.CreateElement("UPC-Get");
+            XmlElement upcElement = xmlDoc.CreateElement("UPC-Get");
             if (extCardNumber != null)
             {
-                eid.SetAttribute("ExtCardNr", extCardNumber);
+                upcElement.SetAttribute("ExtCardNr", extCardNumber);
             }
-            requ.AppendChild(eid);
+            requ.AppendChild(upcElement);
             root.AppendChild(requ);
 
             xmlDoc.AppendChild(root);
@@ -195,13 +195,13 @@ namespace LibCommon
             header.SetAttribute("Version", "1");
             header.SetAttribute("Timestamp", DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss"));
             requ.AppendChild(header);
-            XmlElement eid = xmlDoc.CreateElement("UPC-Update");
+            XmlElement upcElement = xmlDoc.CreateElement("UPC-Update");
             if (extCardNumber != null)
             {
-                eid.SetAttribute("ExtCardNr", extCardNumber);
+                upcElement.SetAttribute("ExtCardNr", extCardNumber);
             }
-            eid.SetAttribute("Status", status.ToString());
-            requ.AppendChild(eid);
+            upcElement.SetAttribute("Status", status.ToString());
+            requ.AppendChild(upcElement);
             root.AppendChild(requ);
 
             xmlDoc.AppendChild(root);

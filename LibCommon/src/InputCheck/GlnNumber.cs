@@ -25,28 +25,28 @@ namespace LibCommon.InputCheck
 				Regex reg = new Regex("^[0-9]{13}$",RegexOptions.IgnoreCase);
 				if (!reg.IsMatch(input)) return false;
 	
-				long[] method = new long[13];
-				long count = 0, remainder = 0;
+				long[] digits = new long[13];
+				long sum = 0, remainder = 0;
 		
 				for (int i=0; i<13; i++)
 				{
-					method[i] = input[i]-'0';
+					digits[i] = input[i]-'0';
 				}
-				method[1] *=3;
-				method[3] *=3;
-				method[5] *=3;
-				method[7] *=3;
-				method[9] *=3;
-				method[11] *=3;
+				digits[1] *=3;
+				digits[3] *=3;
+				digits[5] *=3;
+				digits[7] *=3;
+				digits[9] *=3;
+				digits[11] *=3;
 			
-				count = 0;
+				sum = 0;
 				for (int i=0; i<12; i++)
 				{
-					count += method[i];
+					sum += digits[i];
 				}		
 		
-				remainder = (10-(count % 10)) % 10;
-				if (method[12] == remainder) 
+				remainder = (10-(sum % 10)) % 10;
+				if (digits[12] == remainder) 
 				{
 					return true;
 				}
