@@ -18,7 +18,6 @@ namespace LibActivationClient
             {
                 sessionid = response.sessionid;
                 LogDebug("Created session " + sessionid);
-                res = true;
             }
             return res;
         }

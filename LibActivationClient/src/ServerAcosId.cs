@@ -32,7 +32,6 @@ namespace LibActivationClient
             if (success)
             {
                 authIfd = response.AUTH_IFD;
-                success = true;
             }
             return success;
         }
@@ -52,7 +51,6 @@ namespace LibActivationClient
             if (success)
             {
                 MacRequest = response.MacRequest;
-                success = true;
             }
             return success;
         }
@@ -96,7 +94,6 @@ namespace LibActivationClient
                 sig_set_tpin_apdu = response.sig_set_tpin_apdu;
                 sig_set_tpin_resp = response.sig_set_tpin_resp;
                 sig_puk = response.sig_puk;
-                success = true;
             }
             return success;
         }
@@ -119,7 +116,6 @@ namespace LibActivationClient
             if (success)
             {
                 AUTH_IFD = response.AUTH_IFD;
-                success = true;
             }
             return success;
         }
@@ -154,7 +150,6 @@ namespace LibActivationClient
                 enc_cert_resp = response.enc_cert_resp;
                 enc_key_apdu = response.enc_key_apdu;
                 enc_key_resp = response.enc_key_resp;
-                success = true;
             }
             return success;
         }
@@ -177,7 +172,6 @@ namespace LibActivationClient
             if (success)
             {
                 AUTH_IFD = response.AUTH_IFD;
-                success = true;
             }
             return success;
         }
@@ -198,7 +192,6 @@ namespace LibActivationClient
             if (success)
             {
                 persdata = response.PersData;
-                success = true;
             }
             return success;
         }
@@ -215,7 +208,6 @@ namespace LibActivationClient
             {
                 card_set_pin = response.card_set_pin;
                 card_set_puk = response.card_set_puk;
-                success = true;
             }
             return success;
         }
