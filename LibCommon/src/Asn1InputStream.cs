@@ -30,21 +30,21 @@ namespace LibCommon
 
         public int ReadLength()
         {
-            int numRead = m_data.ReadByte();
-            if (numRead == 0x80) // indefinite length byte
+            int length = m_data.ReadByte();
+            if (length == 0x80) // indefinite length byte
                 return -1;
 
-            if (numRead > 0x80)
+            if (length > 0x80)
             {
-                int octs = numRead - 0x80;
-                numRead = 0;
+                int octs = length - 0x80;
+                length = 0;
                 for (int i = 0; i < octs; i++)
                 {
                     int b = m_data.ReadByte();
-                    numRead = (numRead << 8) + b;
+                    length = (length << 8) + b;
                 }
             }
-            return numRead;
+            return length;
         }
 
         public int ReadByte()

@@ -97,28 +97,28 @@ namespace LibCommon
 
         public static bool CheckBoolean(String name, bool defValue)
         {
-            String testSysStr = GetStringFromDB(name);
-            if (String.Compare(testSysStr, "true", true) == 0)
+            String valueStr = GetStringFromDB(name);
+            if (String.Compare(valueStr, "true", true) == 0)
             {
                 return true;
             }
-            if (String.Compare(testSysStr, "1", true) == 0)
+            if (String.Compare(valueStr, "1", true) == 0)
             {
                 return true;
             }
-            if (String.Compare(testSysStr, "yes", true) == 0)
+            if (String.Compare(valueStr, "yes", true) == 0)
             {
                 return true;
             }
-            if (String.Compare(testSysStr, "false", true) == 0)
+            if (String.Compare(valueStr, "false", true) == 0)
             {
                 return false;
             }
-            if (String.Compare(testSysStr, "no", true) == 0)
+            if (String.Compare(valueStr, "no", true) == 0)
             {
                 return false;
             }
-            if (String.Compare(testSysStr, "0", true) == 0)
+            if (String.Compare(valueStr, "0", true) == 0)
             {
                 return false;
             }
